@@ -95,6 +95,6 @@ public sealed class Mathf {
         return ((target - current) % 360 + 540) % 360 - 180;
     }
 
-    internal static string Text(float f) { return Math.Round(f, 3).ToString(CultureInfo.InvariantCulture); }
+    internal static string Text(float f) { return (Math.Round(f, 3) + 0).ToString(CultureInfo.InvariantCulture); }
 }
 }

@@ -64,6 +64,7 @@ public sealed class GameObject : Object {
     }
 
     public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
+    public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
 
     public void SendMessage(string methodName, object value, SendMessageOptions options) {
         bool received = false;
