@@ -11,6 +11,14 @@ public partial class JobTests {
         Run("mouse up " + (480 + dx) + " 320", "wait 1.3");
     }
 
+    /// <summary>Escape, and then the back button, each load StartSurface.</summary>
+    static void LeavesForStartSurface(string scene) {
+        Run("key Escape");
+        Assert.Equal("StartSurface", Application.loadedLevelName);
+        Run("scene " + scene, "wait 0.02", "press b_Goback", "release b_Goback");
+        Assert.Equal("StartSurface", Application.loadedLevelName);
+    }
+
     [Fact]
     public void ChooseLevelPagesWithFlicksAndLeaves() {
         GameData.isOnBgm = false;
@@ -30,10 +38,7 @@ public partial class JobTests {
         Assert.Equal(0, PagesX(), 3);
         Run("press b_MoreGame", "release b_MoreGame");
         Assert.Contains("MoreGame", log.ToString());
-        Run("key Escape");
-        Assert.Equal("StartSurface", Application.loadedLevelName);
-        Run("scene ChooseLevel", "wait 0.02", "press b_Goback", "release b_Goback");
-        Assert.Equal("StartSurface", Application.loadedLevelName);
+        LeavesForStartSurface("ChooseLevel");
     }
 
     [Fact]
@@ -61,10 +66,7 @@ public partial class JobTests {
         Drag(-250, true);
         Drag(-100, false);
         Assert.Equal(-7, PagesX(), 3);
-        Run("key Escape");
-        Assert.Equal("StartSurface", Application.loadedLevelName);
-        Run("scene Help", "wait 0.02", "press b_Goback", "release b_Goback");
-        Assert.Equal("StartSurface", Application.loadedLevelName);
+        LeavesForStartSurface("Help");
     }
 
     [Fact]

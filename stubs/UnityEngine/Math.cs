@@ -34,7 +34,7 @@ public struct Quaternion {
                               a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
     }
 
-    public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+    internal static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
     /// <summary>Degrees; applied about z, then x, then y, as Unity does.</summary>
     public static Quaternion Euler(float x, float y, float z) {
@@ -54,13 +54,13 @@ public struct Quaternion {
         }
     }
 
-    public static Quaternion LookRotation(Vector3 forward) {
+    internal static Quaternion LookRotation(Vector3 forward) {
         float flat = Mathf.Sqrt(forward.x * forward.x + forward.z * forward.z);
         return Euler(-Mathf.Atan2(forward.y, flat) * Mathf.Rad2Deg, Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg, 0);
     }
 
     /// <summary>Along the shorter way, normalised.</summary>
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
+    internal static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
         t = Mathf.Clamp(t, 0, 1);
         float k = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0 ? -t : t;
         Quaternion q = new Quaternion(a.x * (1 - t) + b.x * k, a.y * (1 - t) + b.y * k, a.z * (1 - t) + b.z * k, a.w * (1 - t) + b.w * k);
@@ -73,7 +73,7 @@ public struct Color {
     public float r, g, b, a;
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-    public static Color Lerp(Color x, Color y, float t) {
+    internal static Color Lerp(Color x, Color y, float t) {
         t = Mathf.Clamp(t, 0, 1);
         return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
     }
@@ -82,11 +82,12 @@ public struct Color {
 }
 
 public sealed class Mathf {
-    public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
+    internal const float Deg2Rad = (float)(Math.PI / 180);
+    public const float Rad2Deg = (float)(180 / Math.PI);
     public static float Abs(float f) { return Math.Abs(f); }
-    public static float Sin(float f) { return (float)Math.Sin(f); }
-    public static float Cos(float f) { return (float)Math.Cos(f); }
-    public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+    internal static float Sin(float f) { return (float)Math.Sin(f); }
+    internal static float Cos(float f) { return (float)Math.Cos(f); }
+    internal static float Sqrt(float f) { return (float)Math.Sqrt(f); }
     public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
     public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 

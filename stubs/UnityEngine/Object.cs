@@ -53,7 +53,7 @@ public sealed class GameObject : Object {
         }
     }
 
-    public bool activeInHierarchy {
+    internal bool activeInHierarchy {
         get { return isActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
     }
 
@@ -110,7 +110,7 @@ public class MonoBehaviour : Behaviour {
 
 public sealed class Transform : Component {
     Transform parentTransform;
-    public List<Transform> children = new List<Transform>();
+    internal List<Transform> children = new List<Transform>();
     public Vector3 localPosition;
     public Quaternion localRotation = Quaternion.identity;
     public Vector3 localScale = Vector3.one;

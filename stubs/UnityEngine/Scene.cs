@@ -79,7 +79,7 @@ public static class Scene {
 
     /// <summary>Calls the behaviour's method of that name, with the value where it takes one. An
     /// exception is logged, as Unity does, and the frame goes on.</summary>
-    public static bool Call(object target, string method, object value) {
+    internal static bool Call(object target, string method, object value) {
         MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
         if (m == null) return false;
         try {
@@ -104,7 +104,7 @@ public static class Scene {
     }
 
     /// <summary>Ends every object of the current scene.</summary>
-    public static void Clear() {
+    internal static void Clear() {
         foreach (GameObject g in objects.ToList()) Kill(g);
     }
 }
