@@ -24,7 +24,8 @@ public class TweenParms {
 public class HOTween {
     class Tween {
         public object target, from, to;
-        public string name;
+        public PropertyInfo p;
+        public FieldInfo f;
         public float duration, delay, elapsed;
     }
 
@@ -35,7 +36,8 @@ public class HOTween {
     /// <summary>Each property goes from its value when the tween starts, after the delay, to the given value.</summary>
     public static void To(object target, float duration, TweenParms p) {
         foreach (KeyValuePair<string, object> prop in p.props)
-            tweens.Add(new Tween { target = target, name = prop.Key, to = prop.Value, duration = duration, delay = p.delay });
+            tweens.Add(new Tween { target = target, p = target.GetType().GetProperty(prop.Key), f = target.GetType().GetField(prop.Key),
+                                   to = prop.Value, duration = duration, delay = p.delay });
     }
 
     public static void Kill(object target) { tweens.RemoveAll(t => t.target == target); }
@@ -44,14 +46,12 @@ public class HOTween {
         foreach (Tween t in tweens.ToList()) {
             t.elapsed += Time.deltaTime;
             if (t.elapsed < t.delay) continue;
-            PropertyInfo p = t.target.GetType().GetProperty(t.name);
-            FieldInfo f = t.target.GetType().GetField(t.name);
-            if (t.from == null) t.from = p != null ? p.GetValue(t.target) : f.GetValue(t.target);
+            if (t.from == null) t.from = t.p != null ? t.p.GetValue(t.target) : t.f.GetValue(t.target);
             float k = t.duration <= 0 ? 1 : Mathf.Clamp((t.elapsed - t.delay) / t.duration, 0, 1);
             object v = t.from is Vector3 ? Vector3.Lerp((Vector3)t.from, (Vector3)t.to, k)
                      : t.from is Quaternion ? Quaternion.Lerp((Quaternion)t.from, (Quaternion)t.to, k)
                      : (object)Color.Lerp((Color)t.from, (Color)t.to, k);
-            if (p != null) p.SetValue(t.target, v); else f.SetValue(t.target, v);
+            if (t.p != null) t.p.SetValue(t.target, v); else t.f.SetValue(t.target, v);
             if (k >= 1) tweens.Remove(t);
         }
     }
