@@ -208,9 +208,9 @@ public static class Player {
         if (routine == null) return;
         GameObject host = Scene.Find("GameData");
         if (host == null) {
-            new GameObject("GameData").AddComponent<GameData>();
+            host = new GameObject("GameData");
+            host.AddComponent<GameData>();
             Scene.Wake();
-            host = Scene.Find("GameData");
         }
         host.GetComponent<GameData>().StartCoroutine(routine);
     }
