@@ -10,6 +10,7 @@ public class ChooseLevelControl : MonoBehaviour {
 	private int interval = 100;//滑动页面切换时滑动时长
 	
 	private int currentPage;//当前页面的索引
+	private int beginPage;
 	//手机端滑动关卡界面
 	private Vector3 begin;
 	private Vector3 tempPos;
@@ -72,6 +73,7 @@ public class ChooseLevelControl : MonoBehaviour {
 		if(Input.GetMouseButtonDown(0)){
 			begin = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			tempPos = pagesParent.transform.position;
+			beginPage = currentPage;
 			isTouch = true;
 			// This times the press, so a release within 0.3 s counts as a flick.
 			deltaTime=0;
@@ -89,7 +91,7 @@ public class ChooseLevelControl : MonoBehaviour {
 			isTouch = false;
 			
 			// A flick of more than 0.5 world units goes right to the previous page or left to the
-			// next. Anything else snaps to the current page.
+			// next, counted from the page the touch began on. Anything else snaps to the current page.
 			if(deltaTime <= 0.3f){
 				float deltaX = (Camera.main.ScreenToWorldPoint(Input.mousePosition).x - begin.x);
 				if(deltaX > 0.5f){
@@ -112,6 +114,7 @@ public class ChooseLevelControl : MonoBehaviour {
 	
 	//下一个界面
 	void NextPage(){
+		currentPage = beginPage;
 		// At the last page the move still runs, so the pages snap back.
 		if(currentPage < pages.Length - 1){
 			currentPage++;
@@ -121,6 +124,7 @@ public class ChooseLevelControl : MonoBehaviour {
 	
 	//上一个界面
 	void PrePage(){
+		currentPage = beginPage;
 		if(currentPage > 0){
 			currentPage--;
 		}		

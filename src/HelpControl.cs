@@ -13,6 +13,7 @@ public class HelpControl : MonoBehaviour {
     public float pageInterval = 3.5f;
 
     int currentPage;
+    int beginPage;
 
     float deltaTime;
 
@@ -59,6 +60,7 @@ public class HelpControl : MonoBehaviour {
             iTween.Stop(pagesParent);
             begin = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             tempPos = pagesParent.transform.position;
+            beginPage = currentPage;
           
             isTouch = true;
             deltaTime = 0.0f;
@@ -74,7 +76,7 @@ public class HelpControl : MonoBehaviour {
         if (Input.GetMouseButtonUp(0)) {
             isTouch = false;
             // A release within 0.3 s after moving more than 0.5 world units is a flick: rightward
-            // goes back a page. Anything else snaps to the nearest page.
+            // goes back a page from the page the touch began on. Anything else snaps to the nearest page.
             if(deltaTime<=0.3f){
                 float temp=(Camera.main.ScreenToWorldPoint(Input.mousePosition).x-begin.x);
                 if(temp>0.5f){
@@ -100,6 +102,7 @@ public class HelpControl : MonoBehaviour {
 
     void NextPage()
     {
+        currentPage = beginPage;
         if (currentPage < helpPages.Length - 1)
         {
             currentPage++;
@@ -111,6 +114,7 @@ public class HelpControl : MonoBehaviour {
     }
     void PrePage()
     {
+        currentPage = beginPage;
         if (currentPage > 0)
         {
             currentPage--;

@@ -52,6 +52,8 @@ public partial class JobTests {
         Drag(100, false);
         Assert.Equal(0, PagesX(), 3);
         Assert.Equal(6, Dot(0));
+        Drag(-250, false);
+        Assert.Equal(-3.5f, PagesX(), 3);
         for (int i = 0; i < 3; i++) Drag(-100, false);
         Assert.Equal(-7, PagesX(), 3);
         Assert.Equal(6, Dot(2));
@@ -60,6 +62,9 @@ public partial class JobTests {
     [Fact]
     public void HelpPagesAndLeaves() {
         Run("scene Help", "wait 0.02");
+        Drag(-250, false);
+        Assert.Equal(-3.5f, PagesX(), 3);
+        Drag(100, false);
         Drag(-100, false);
         Assert.Equal(-3.5f, PagesX(), 3);
         Assert.Equal(new[] { 8, 6, 8 }, new[] { Dot(0), Dot(1), Dot(2) });
