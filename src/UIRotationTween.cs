@@ -8,16 +8,16 @@ public class UIRotationTween : MonoBehaviour {
 	/// Euler angles in degrees; for example (0,0,90) turns the element a quarter turn about z.
 	/// </summary>
 	public Vector3 toPosition= new Vector3(0,0,0);
-	private Vector3 oldPosition=new Vector3(0,0,0);
+	private Vector3 oldRotation=new Vector3(0,0,0);
 	public UpdateType updateType = UpdateType.Update;
 	public float delaytime=0;
 	public bool islocal=false;
 	// Use this for initialization
 	void Start () {
 		if(islocal){
-			oldPosition = this.transform.localRotation.eulerAngles;
+			oldRotation = this.transform.localRotation.eulerAngles;
 		}else{
-			oldPosition = this.transform.rotation.eulerAngles;
+			oldRotation = this.transform.rotation.eulerAngles;
 		}
 	}
 	
@@ -35,9 +35,9 @@ public class UIRotationTween : MonoBehaviour {
 	public void MoveBack()
 	{
 		if(islocal){
-			HOTween.To (this.transform,anitime,new TweenParms().Prop ("localRotation", Quaternion.Euler(this.oldPosition)).Ease (easeType).UpdateType (updateType).Delay(this.delaytime));
+			HOTween.To (this.transform,anitime,new TweenParms().Prop ("localRotation", Quaternion.Euler(this.oldRotation)).Ease (easeType).UpdateType (updateType).Delay(this.delaytime));
 		}else{
-			HOTween.To (this.transform,anitime,new TweenParms().Prop ("rotation",Quaternion.Euler(this.oldPosition)).Ease (easeType).UpdateType (updateType).Delay(this.delaytime));
+			HOTween.To (this.transform,anitime,new TweenParms().Prop ("rotation",Quaternion.Euler(this.oldRotation)).Ease (easeType).UpdateType (updateType).Delay(this.delaytime));
 		}
 		
 	}

@@ -8,13 +8,13 @@ public class UIScaleTween : MonoBehaviour {
 	/// Target local scale. The default (0,0,0) shrinks the element to nothing.
 	/// </summary>
 	public Vector3 toPosition= new Vector3(0,0,0);
-	private Vector3 oldPosition=new Vector3(0,0,0);
+	private Vector3 oldScale=new Vector3(0,0,0);
 	public UpdateType updateType = UpdateType.Update;
 	public float delaytime=0;
 	// Use this for initialization
 	void Start () {
 		// Only the local scale is recorded, once, in Start; MoveBack returns to it.
-		oldPosition = this.transform.localScale;
+		oldScale = this.transform.localScale;
 	}
 	
 	public void MoveTo()
@@ -24,7 +24,7 @@ public class UIScaleTween : MonoBehaviour {
 	
 	public void MoveBack()
 	{
-		HOTween.To (this.transform,anitime,new TweenParms().Prop ("localScale",this.oldPosition).Ease (easeType).UpdateType (updateType).Delay(this.delaytime));
+		HOTween.To (this.transform,anitime,new TweenParms().Prop ("localScale",this.oldScale).Ease (easeType).UpdateType (updateType).Delay(this.delaytime));
 		
 	}
 	
