@@ -78,11 +78,11 @@ public class HelpControl : MonoBehaviour {
             // A release within 0.3 s after moving more than 0.5 world units is a flick: rightward
             // goes back a page from the page the touch began on. Anything else snaps to the nearest page.
             if(deltaTime<=0.3f){
-                float temp=(Camera.main.ScreenToWorldPoint(Input.mousePosition).x-begin.x);
-                if(temp>0.5f){
+                float deltaX=(Camera.main.ScreenToWorldPoint(Input.mousePosition).x-begin.x);
+                if(deltaX>0.5f){
                     PrePage();
                 }
-                else if(temp<-0.5f){
+                else if(deltaX<-0.5f){
                     NextPage();
                 }
 				else{
@@ -132,17 +132,17 @@ public class HelpControl : MonoBehaviour {
     int GetCurrentPage()
     {
 
-        float disance = Mathf.Abs(helpPages[0].transform.position.x);
-        int num = 0;
+        float distance = Mathf.Abs(helpPages[0].transform.position.x);
+        int index = 0;
         for (int i = 1; i < helpPages.Length; i++)
         {
-            if (disance > Mathf.Abs(helpPages[i].transform.position.x))
+            if (distance > Mathf.Abs(helpPages[i].transform.position.x))
             {
-                num = i;
-                disance = Mathf.Abs(helpPages[i].transform.position.x);
+                index = i;
+                distance = Mathf.Abs(helpPages[i].transform.position.x);
             }
         }
-        return num;
+        return index;
 
     }
 
